@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// Progress and inventory that persist across scenes. pData is the serializable mirror that Save
@@ -109,7 +110,16 @@ public class GameData : MonoBehaviour
 
     public void loadLevel()
     {
+        foreach (levels a in levelComp)
+        {
+            a.button.GetComponent<Image>().sprite = a.isDone ? done : notdone;
+            a.button.GetComponent<Button>().interactable = a.isUnlock;
+        }
 
+        foreach (unliLevels a in unliLevelComp)
+        {
+            a.unliButton.GetComponent<Button>().interactable = a.isUnliUnlock;
+        }
     }
 
     public void setData()
@@ -412,6 +422,7 @@ public class GameData : MonoBehaviour
 
         //karena kita create file baru akan ada rev, jadi butuh inisialisasi PlayerData baru
         pData = new PlayerData();
+        initPlayerData(pData);
 
         //assigna value di PlayerData pData dari main Data yg kita inisialisasi di sini 
         setData();
