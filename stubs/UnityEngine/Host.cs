@@ -28,6 +28,7 @@ namespace UnityEngine
         // Advances time by one fixed step: pending Start, FixedUpdate, Update, coroutines, Destroy, scene loads.
         public static void Step()
         {
+            DestroyQueued();
             steps++;
             Time.time = (float)(steps * (double)stepLength);
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
@@ -42,12 +43,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
                 else if (c.ready()) Advance(c);
-            foreach (Object o in destroyQueue.ToList())
-            {
-                ((GameObject)o).transform.SetParent(null);
-                Remove((GameObject)o);
-            }
-            destroyQueue.Clear();
+            DestroyQueued();
             foreach (KeyValuePair<string, AsyncOperation> load in loads.ToList())
             {
                 loads.Remove(load);
@@ -94,6 +90,17 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours()
         {
             return objects.Where(g => g.inScene).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList();
+        }
+
+        // What was destroyed between steps, or while a scene was built, goes before the next Start.
+        static void DestroyQueued()
+        {
+            foreach (Object o in destroyQueue.ToList())
+            {
+                ((GameObject)o).transform.SetParent(null);
+                Remove((GameObject)o);
+            }
+            destroyQueue.Clear();
         }
 
         static void Remove(GameObject g)
