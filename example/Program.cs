@@ -26,11 +26,14 @@ public static class Program
         GameObject.FindGameObjectWithTag("TowerGround").GetComponent<TowerGround>().placeTower(1);
         HashSet<GameObject> enemies = new HashSet<GameObject>();
         int killed = 0;
+        bool built = false;
         for (int second = 1; second <= 300; second++)
         {
             Host.Play(1);
             GameObject body = GameObject.FindGameObjectWithTag("Tower");
             Tower tower = body == null ? null : body.GetComponent<Tower>();
+            if (tower != null && !built) Console.WriteLine("Tower built: " + body.transform.root.gameObject.name);
+            built = tower != null;
             if (tower != null && ship.enabled && int.Parse(tower.cosText.text) <= score.money)
             {
                 Console.WriteLine("Upgrading the tower for " + tower.cosText.text);

@@ -119,6 +119,19 @@ public class TowerCombatTests : GameTest
     }
 
     [Fact]
+    public void ABulletWhoseEnemyIsGoneIsDestroyed()
+    {
+        QuietLevel();
+        Tower tower = PlaceTower(2);
+        Enemy enemy = Spawn(0, -45);
+        tower.ShootAt(enemy.gameObject);
+        Assert.NotNull(GameObject.Find("Bullet(Clone)"));
+        enemy.TakeDamage(1000);
+        Host.Play(0.04f);
+        Assert.Null(GameObject.Find("Bullet(Clone)"));
+    }
+
+    [Fact]
     public void AnAreaBulletFromAThreeXTowerHurtsAndSlowsEveryEnemyInItsRadius()
     {
         QuietLevel();

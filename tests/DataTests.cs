@@ -74,6 +74,22 @@ public class SaveLoadTests : GameTest
     }
 
     [Fact]
+    public void ASaveWithFewerLevelsLoadsWithTheRestLockedAndNotDone()
+    {
+        PlayerData old = new PlayerData { star = new[] { 3, 2 }, done = new[] { true, true }, unlock = new[] { true, true }, diamond = 8 };
+        using (FileStream file = File.Create(Application.persistentDataPath + "/playerinfo.dat"))
+            new BinaryFormatter().Serialize(file, old);
+        GameData data = GameData.gdata;
+        data.setLevelProg(3, 1, true, true);
+        data.Load();
+        Assert.Equal(new[] { 3, 2, 0, 0, 0, 0 }, data.levelComp.Select(l => l.star));
+        Assert.Equal(new[] { true, true, false, false, false, false }, data.levelComp.Select(l => l.isUnlock));
+        Assert.False(data.levelComp[3].isDone);
+        Assert.False(data.unliLevelComp[0].isUnliUnlock);
+        Assert.Equal(8, data.diamond);
+    }
+
+    [Fact]
     public void SaveLevelProgUnlocksTheNextLevelAndTheLastOneUnlocksEndless()
     {
         GameData data = GameData.gdata;
