@@ -143,6 +143,6 @@ public class SceneFlowTests : GameTest
         Assert.True(Host.PlayUntil(() => GameObject.Find("GameLogic") == null, 3));
         Host.Step();
         Assert.Same(data, GameData.gdata);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.GetComponent<GameData>() != null));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<GameData>() != null);
     }
 }

@@ -92,7 +92,8 @@ namespace UnityEngine
             return objects.Where(g => g.inScene).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList();
         }
 
-        // What was destroyed between steps, or while a scene was built, goes before the next Start.
+        // Carries out Destroy at the end of a step; what was asked between steps, or while a scene was
+        // built, goes at the start of the next, before any Start.
         static void DestroyQueued()
         {
             foreach (Object o in destroyQueue.ToList())
