@@ -365,10 +365,11 @@ public class EnemiesSpawner : MonoBehaviour {
        
 
         //check apakah ini wave akhir
-        if (transform.parent.FindChild("EnemySpawner (" + gameLogic.GetComponent<ScoreManager>().wave + ")") == null && GameObject.FindGameObjectWithTag("enemy") == null) {
+        if (canCD && transform.parent.FindChild("EnemySpawner (" + gameLogic.GetComponent<ScoreManager>().wave + ")") == null && GameObject.FindGameObjectWithTag("enemy") == null) {
           
-            // Reached when the parent has no spawner named for the current wave number and no
-            // object tagged "enemy" exists, meaning the last wave is cleared.
+            // Reached when this spawner has sent its whole wave (canCD), the parent has no spawner
+            // named for the current wave number and no object tagged "enemy" exists, meaning the
+            // last wave is cleared.
             GameObject winCanvas = gameLogic.transform.FindChild("Canvas Condition").gameObject;
 
             winCanvas.GetComponent<GameState>().showState(true);

@@ -59,12 +59,16 @@ public class StoryWaveTests : GameTest
         Transform waves = GameObject.Find("Waves").transform;
         waves.GetChild(0).gameObject.SetActive(false);
         EnemiesSpawner last = waves.GetChild(2).GetComponent<EnemiesSpawner>();
-        last.waveComps[0].num = 1;
+        last.waveComps[0].num = 2;
         last.gameObject.SetActive(true);
         Find<ScoreManager>("GameLogic").wave = 3;
         GameState state = Find<GameState>("Canvas Condition");
         Host.Play(0.1f);
+        GameObject.FindGameObjectWithTag("enemy").GetComponent<Enemy>().TakeDamage(1000);
+        Host.Play(0.5f);
         Assert.False(state.winPanel.activeSelf);
+        Assert.True(Host.PlayUntil(() => GameObject.FindGameObjectWithTag("enemy") != null, 1));
+        Host.Step();
         GameObject.FindGameObjectWithTag("enemy").GetComponent<Enemy>().TakeDamage(1000);
         Assert.True(Host.PlayUntil(() => state.winPanel.activeSelf, 1));
         Assert.True(UiSoundManager.btnWin.isPlaying);
