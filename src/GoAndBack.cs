@@ -38,11 +38,13 @@ public class GoAndBack : MonoBehaviour {
 		} else {
 			if (isGo) {
 				Debug.Log("is going destination");
+				// Taken before the move, so it never comes out zero on the step that lands on the
+				// destination.
+				Vector3 targetDir = destination - transform.position;
 				// Speed acts as a duration, so a larger value moves slower. The fraction grows
 				// with time, and from (Time.time - startTime) >= speed it snaps straight to the
 				// target.
 				transform.position = Vector3.Lerp (transform.position, destination, (Time.time - startTime) / speed);
-				Vector3 targetDir = destination - transform.position;
     			Quaternion tempLook = Quaternion.LookRotation (targetDir * Time.deltaTime);
     			transform.rotation = Quaternion.Euler (tempLook.eulerAngles.x, tempLook.eulerAngles.y, tempLook.eulerAngles.z);
 			}
@@ -58,8 +60,8 @@ public class GoAndBack : MonoBehaviour {
 			// where it is until something sets isReached.
 			if (isBack && isReached) {
 				Debug.Log("is going back");
-				transform.position = Vector3.Lerp (transform.position, startPoint, (Time.time - startTime) / speed);
 				Vector3 targetDir = startPoint - transform.position;
+				transform.position = Vector3.Lerp (transform.position, startPoint, (Time.time - startTime) / speed);
     			Quaternion tempLook = Quaternion.LookRotation (targetDir * Time.deltaTime);
     			transform.rotation = Quaternion.Euler (tempLook.eulerAngles.x, tempLook.eulerAngles.y, tempLook.eulerAngles.z);
 			}
@@ -67,7 +69,7 @@ public class GoAndBack : MonoBehaviour {
 		
 		// Once back at the start, it turns toward the starting yaw until it is within 1 degree of
 		// it.
-		if ((transform.eulerAngles.y <= startRot.eulerAngles.y + 1) && (transform.eulerAngles.y >= startRot.eulerAngles.y - 1)) {
+		if (Mathf.Abs (Mathf.DeltaAngle (transform.eulerAngles.y, startRot.eulerAngles.y)) <= 1) {
 			if (isFinish){
 				Debug.Log("stop rotate at start");
 				isFinish = false;
@@ -81,6 +83,8 @@ public class GoAndBack : MonoBehaviour {
 	}
 	
 	public void goBuild (Vector3 des){
+		// The trip out times its Lerp from this call, so the fraction starts again at 0.
+		startTime = Time.time;
 		destination = des;
 		
 		isBack = false;

@@ -52,13 +52,20 @@ public class GoAndBackTests : GameTest
         GoAndBack mover = new GameObject("Mover").AddComponent<GoAndBack>();
         mover.speed = 1;
         mover.rotSpeed = 5;
-        Host.Step();
+        Host.Play(2);
         mover.goBuild(new Vector3(10, 0, 5));
+        Host.Step();
+        Assert.True(Vector3.Distance(new Vector3(10, 0, 5), mover.transform.position) > 0.5f);
         Assert.True(Host.PlayUntil(() => mover.isReached, 3));
         Assert.True(Vector3.Distance(new Vector3(10, 0, 5), mover.transform.position) <= 0.5f);
         mover.goBack();
         Assert.True(Host.PlayUntil(() => !mover.isReached, 3));
         Assert.True(Vector3.Distance(new Vector3(0, 0, 0), mover.transform.position) <= 0.5f);
+        Host.Play(2);
+        mover.goBuild(new Vector3(10, 0, 5));
+        Assert.True(Host.PlayUntil(() => mover.isReached, 3));
+        Host.Play(1);
+        Assert.Equal(63.43f, mover.transform.eulerAngles.y, 1);
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, which is not rebuilt here: random numbers, the log, the data
+// Stand-in for the Unity engine, which is not rebuilt here: random numbers, angles, the log, the data
 // folder, sprites, sounds (no sound device: a play is only recorded) and the UI parts the scripts use.
 using System;
 using System.IO;
@@ -11,6 +11,20 @@ namespace UnityEngine
 
         // Uniform between a and b, whichever is larger.
         public static float Range(float a, float b) { return a + (float)random.NextDouble() * (b - a); }
+    }
+
+    public static class Mathf
+    {
+        public static float Abs(float f) { return Math.Abs(f); }
+
+        // The shorter turn from current to target, in degrees from -180 to 180.
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            if (d > 180f) d -= 360f;
+            else if (d < -180f) d += 360f;
+            return d;
+        }
     }
 
     public static class Debug
