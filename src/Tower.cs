@@ -131,8 +131,6 @@ public class Tower : MonoBehaviour {
 			isBack = false;																								//No longer isBack
 			isReached = false;																							//set to false
 			isFinish = true;																							//Is Finishing
-			// Layer 0 is Default, so ground spots and bases take clicks again.
-			changeOtherTG(0);																							//RayCast other TowerGround
 		} else if(isBack == true && isReached == true) {
 			ship.transform.position = Vector3.Lerp (ship.transform.position, startPoint, (Time.time - startTime)/speedShip);					//Back to his Original Position
 			Vector3 dif = (startPoint - ship.transform.position);																				//Get Orig Position pos that faces to dest
@@ -143,10 +141,12 @@ public class Tower : MonoBehaviour {
        
 		// The job counts as done once the ship's yaw is within 1 degree of its start yaw. Only
 		// then does the idle flight resume.
-		if (ship.transform.eulerAngles.y <= startRot.eulerAngles.y+1 && ship.transform.eulerAngles.y >= startRot.eulerAngles.y-1 && isFinish == true) {			//to finish the rotation to originalRot
+		if (Mathf.Abs (Mathf.DeltaAngle (ship.transform.eulerAngles.y, startRot.eulerAngles.y)) <= 1 && isFinish == true) {			//to finish the rotation to originalRot
 			isFinish = false;
 			ship.GetComponent<flying> ().enabled = true;				//Flysystem Enable				
 			ship.GetComponent<flying> ().DoFly ();						//Fly
+			// Layer 0 is Default, so ground spots and bases take clicks again.
+			changeOtherTG(0);																							//RayCast other TowerGround
 			//After back to orig Pos, destroy this tower if it was replaced or sold
 			if (typeUp == 1 || typeUp ==3){
 				// A replaced or sold tower was already moved underground. It is destroyed only
@@ -167,6 +167,8 @@ public class Tower : MonoBehaviour {
 		destination = des;																	//Pass Tower position to des
 		isBack = false;																		//Boolean is back
 		isGo = true;        																//Boolean is Go
+		// No spot or tower takes clicks from the start of the job, so no second job can take the ship.
+		changeOtherTG(2);																	//Ignore all towerGround layer
 
 		// The ship's own flight script is stopped and disabled, so it does not fight the Lerp
 		// moves below.

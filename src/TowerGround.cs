@@ -59,8 +59,8 @@ public class TowerGround : MonoBehaviour {
 			isReached = true;                 																//isReached now true
 			// The tower is placed and paid for on arrival, not when the button is clicked.
 			putTower (putThisTw);																			//call putTower
-			// Layer 2 is Ignore Raycast. All spots and towers stop taking clicks until the ship is
-			// back.
+			// Layer 2 is Ignore Raycast. All spots and towers, the new one too, take no clicks until
+			// the ship is back and flying idle again.
 			changeOtherTG (2);             																	//Change all toweGRs beahaviour
 			goBack ();																						//Helic GoBack to start pos
 		} else if (isGo == true) {
@@ -75,8 +75,6 @@ public class TowerGround : MonoBehaviour {
 			isBack = false;																								//isBack is false
 			isReached = false;																							//is reached false
 			isFinish = true;            																				//isFinish true
-			// Layer 0 is Default, so clicks work again.
-			changeOtherTG(0);																							//change all towergrs properties
 		} else if (isBack == true && isReached == true) {																//back to start pos
 			ship.transform.position = Vector3.Lerp (ship.transform.position, startPoint, (Time.time - startTime)/speedShip);					//set the speed ehli from dest to startpos
 			Vector3 dif = (startPoint - ship.transform.position);																				//rotate the helic youknow the drill
@@ -86,10 +84,12 @@ public class TowerGround : MonoBehaviour {
 
 		// Idle flight only resumes once the ship's yaw is back within 1 degree of where it
 		// started.
-		if (ship.transform.eulerAngles.y <= startRot.eulerAngles.y+1 && ship.transform.eulerAngles.y >= startRot.eulerAngles.y-1 && isFinish == true) {			//if helic isFinsih
+		if (Mathf.Abs (Mathf.DeltaAngle (ship.transform.eulerAngles.y, startRot.eulerAngles.y)) <= 1 && isFinish == true) {			//if helic isFinsih
 			isFinish = false;																																		//isFinish false
 			ship.GetComponent<flying> ().enabled = true;				//DoFly					
 			ship.GetComponent<flying> ().DoFly ();
+			// Layer 0 is Default, so clicks work again.
+			changeOtherTG(0);																							//change all towergrs properties
 		} else if(isFinish == true){  																								//else it wont finsish untill he reached orignialrot 
 			ship.transform.rotation = Quaternion.Slerp (ship.transform.rotation, startRot, Time.deltaTime * rotSpeedShip);
 		}
@@ -107,6 +107,8 @@ public class TowerGround : MonoBehaviour {
 		isReached = false;				//set isReached to false
 		isFinish = false;				//set isFinsh false
 		isGo = true;					//set isGo to true so the helic could tower 
+		// No spot or tower takes clicks from the start of the job, so no second job can take the ship.
+		changeOtherTG (2);				//Ignore all towerGround layer
 
 		// The ship's flight script is stopped, so it does not move the ship against the Lerp.
 		ship.GetComponent<flying> ().stopFly ();	//stop fly function

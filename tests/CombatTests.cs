@@ -49,9 +49,11 @@ public class TowerGroundTests : GameTest
     {
         ScoreManager score = QuietLevel();
         TowerGround spot = Find<TowerGround>("TowerGround");
+        GameObject other = Build.Spot(20, -12).gameObject;
         flying ship = GameObject.FindGameObjectWithTag("Builder").GetComponent<flying>();
         spot.placeTower(1);
         Assert.False(ship.enabled);
+        Assert.Equal(2, other.layer);
         Assert.Equal(150, score.money);
         Assert.True(Host.PlayUntil(() => GameObject.FindGameObjectWithTag("Tower") != null, 3));
         Tower tower = GameObject.FindGameObjectWithTag("Tower").GetComponent<Tower>();
@@ -60,8 +62,22 @@ public class TowerGroundTests : GameTest
         Assert.Equal(spot.transform.position, tower.transform.position);
         Assert.True(spot.isTowerPlaced);
         Assert.True(UiSoundManager.btnBuild.isPlaying);
-        Assert.True(Host.PlayUntil(() => ship.enabled, 10));
+        Assert.True(Host.PlayUntil(() => other.layer == 0, 10));
+        Assert.True(ship.enabled);
         Assert.True(Vector3.Distance(ship.startPos, ship.transform.position) <= 0.5f);
+    }
+
+    [Fact]
+    public void AShipThatTurnsHomeFromThe359SideOfAYawOfZeroStillEndsItsJobs()
+    {
+        Load("level");
+        GameObject.Find("Waves").SetActive(false);
+        GameObject.FindGameObjectWithTag("Builder").transform.position = new Vector3(-5, 8, 10);
+        GameObject.FindGameObjectWithTag("Builder").transform.rotation = Quaternion.identity;
+        Host.Step();
+        Tower tower = PlaceTower(1);
+        tower.sellTower();
+        Assert.True(Host.PlayUntil(() => tower == null, 10));
     }
 
     [Fact]
@@ -173,13 +189,17 @@ public class UpgradeAndSellTests : GameTest
         ScoreManager score = QuietLevel();
         Tower tower = PlaceTower(1);
         Assert.Equal("20+10", tower.attText.text);
+        GameObject spot = GameObject.FindGameObjectWithTag("TowerGround");
         tower.upgradeTower(2);
+        Assert.Equal(2, spot.layer);
         Assert.True(Host.PlayUntil(() => tower.damage != 10, 3));
         Assert.Equal(10 + 15 / 8, tower.damage);
         Assert.Equal(50 + 90, tower.totalCost);
         Assert.Equal(10, score.money);
         Assert.Equal("112", tower.cosText.text);
         Assert.Equal("22+2", tower.attText.text);
+        Assert.True(Host.PlayUntil(() => spot.layer == 0, 10));
+        Assert.True(GameObject.FindGameObjectWithTag("Builder").GetComponent<flying>().enabled);
     }
 
     [Fact]
