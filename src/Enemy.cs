@@ -20,6 +20,10 @@ public class Enemy : MonoBehaviour {
 	
 	public void TakeDamage(float dmg) 
     {
+        // An enemy at zero has died already and only waits for its Destroy, so a second hit in
+        // the same frame neither pays again nor dies again.
+        if (health <= 0)
+            return;
         //ini ambil dari script Healthbar, buat ngurangi health 
         gameObject.GetComponentInChildren<HealthBar>().decreaseHealth(dmg);
         // The health bar is given the same damage before health is reduced, so the bar and the

@@ -150,8 +150,10 @@ public class Tower : MonoBehaviour {
 			//After back to orig Pos, destroy this tower if it was replaced or sold
 			if (typeUp == 1 || typeUp ==3){
 				// A replaced or sold tower was already moved underground. It is destroyed only
-				// now, because this component drives the ship until the return has finished.
+				// now, because this component drives the ship until the return has finished. Its
+				// range cylinder stands apart in the scene, so it goes too.
 				Destroy(transform.root.gameObject);
+				Destroy(cylObj);
 			}
 		} else if(isFinish == true){
 			ship.transform.rotation = Quaternion.Slerp (ship.transform.rotation, startRot, Time.deltaTime * rotSpeedShip);				//Returning to his original rotation
@@ -366,10 +368,10 @@ public class Tower : MonoBehaviour {
 			transform.root.Translate (0, -150, 0);																		//Go underground
 		} else if (a == 2) {																							//UPGRADE BUTTON
 			UiSoundManager.btnUpgrade.Play ();																			//Add Sfx
-			// Integer division truncates. Example: damage 40 with a next attack of 45 becomes 45,
-			// because 45/8 is 5. The next attack becomes 50 and the next cost goes from 125 to
-			// 156.
-			damage += (towerUpAtt / 8);																					//set current tower attack
+			// The tower takes the next attack it showed. Integer division truncates. Example: damage
+			// 40 with a next attack of 45 becomes 45; the next attack becomes 50, because 45/8 is 5,
+			// and the next cost goes from 125 to 156.
+			damage = towerUpAtt;																					//set current tower attack
 			totalCost += towerUpCost;																					//set current total cost
 			gameLogic.GetComponent<ScoreManager> ().decreaseMoney (towerUpCost);										//decrease current money
 			towerUpAtt = (damage + (towerUpAtt / 8));																	//set Tower Next att

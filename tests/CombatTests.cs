@@ -193,11 +193,11 @@ public class UpgradeAndSellTests : GameTest
         tower.upgradeTower(2);
         Assert.Equal(2, spot.layer);
         Assert.True(Host.PlayUntil(() => tower.damage != 10, 3));
-        Assert.Equal(10 + 15 / 8, tower.damage);
+        Assert.Equal(15, tower.damage);
         Assert.Equal(50 + 90, tower.totalCost);
         Assert.Equal(10, score.money);
         Assert.Equal("112", tower.cosText.text);
-        Assert.Equal("22+2", tower.attText.text);
+        Assert.Equal("30+2", tower.attText.text);
         Assert.True(Host.PlayUntil(() => spot.layer == 0, 10));
         Assert.True(GameObject.FindGameObjectWithTag("Builder").GetComponent<flying>().enabled);
     }
