@@ -79,7 +79,7 @@ public class Tower : MonoBehaviour {
 		sellWin = sellWin.transform.FindChild ("SellInfo").gameObject;				//Find Object TowerUp
 		sellText = sellWin.GetComponentInChildren<Text>();							//Find Sell Text
 		shootSound = GetComponent<AudioSource> ();                             
-		cylObj = (GameObject) Instantiate (cyl, transform.position, transform.rotation);	//Create range cylinder
+		cylObj = Instantiate (cyl, transform.position, transform.rotation);	//Create range cylinder
 		player = GameObject.FindGameObjectWithTag ("Player"); 						//add Player GmObj
 		gameLogic = GameObject.Find ("GameLogic");									//add GameLogic GmObj
 
@@ -267,8 +267,8 @@ public class Tower : MonoBehaviour {
 		if (this.gameObject.name == "tower 1-1" || this.gameObject.name == "tower 1-2" || this.gameObject.name == "tower 1-3") {
 			Transform d1 = transform.FindChild ("RightTip");
 			Transform d2 = transform.FindChild ("LeftTip");
-			GameObject bulletObject = (GameObject) Instantiate(bulletPrefab, d1.position, transform.rotation);
-			GameObject bulletObject2 = (GameObject) Instantiate (bulletPrefab, d2.position, transform.rotation);
+			GameObject bulletObject = Instantiate(bulletPrefab, d1.position, transform.rotation);
+			GameObject bulletObject2 = Instantiate (bulletPrefab, d2.position, transform.rotation);
 			Bullet bullet = bulletObject.GetComponent<Bullet>();
 			Bullet bullet2 = bulletObject2.GetComponent<Bullet>();
 
@@ -282,7 +282,7 @@ public class Tower : MonoBehaviour {
 		//Find child "Tip" and instantiate bullet, pass the enemy, bul pos
 		else if (this.gameObject.name == "tower 3-1" || this.gameObject.name == "tower 3-2" || this.gameObject.name == "tower 3-3") {
 			Transform c = transform.FindChild ("Tip");
-			GameObject bulletObject = (GameObject) Instantiate(bulletPrefab, c.position, transform.rotation);
+			GameObject bulletObject = Instantiate(bulletPrefab, c.position, transform.rotation);
 			Bullet bullet = bulletObject.GetComponent<Bullet>();
 
 			bullet.target = e.transform.FindChild ("HitArea");
@@ -293,7 +293,7 @@ public class Tower : MonoBehaviour {
 		}
 		else {
 			Transform b = transform.FindChild ("Tip");
-			GameObject bulletObject = (GameObject) Instantiate(bulletPrefab, b.position, transform.rotation);
+			GameObject bulletObject = Instantiate(bulletPrefab, b.position, transform.rotation);
 			Bullet bullet = bulletObject.GetComponent<Bullet>();
 
 			bullet.target = e.transform.FindChild ("Hit");
@@ -358,7 +358,7 @@ public class Tower : MonoBehaviour {
 		//If button 1 clicked
 		if (a == 1) {																									//BUILD BUTTON
 			UiSoundManager.btnUpgrade.Play ();																			//Add Sfx
-			GameObject twer = (GameObject)Instantiate (towerUp, transform.position, transform.rotation);				//Instantiate Next Tower 
+			GameObject twer = Instantiate (towerUp, transform.position, transform.rotation);				//Instantiate Next Tower 
 			// The ground link is handed on, so the new tower can free the spot when it is sold.
 			twer.GetComponentInChildren<Tower> ().towerGR = towerGR;													//Pass the variable, so he wont lose track of Tower GR
 			twer.GetComponentInChildren<Tower> ().totalCost = twer.GetComponentInChildren<Tower> ().cost + totalCost;	//Sum the totalCost so selling refunds part of everything spent

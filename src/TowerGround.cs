@@ -209,7 +209,7 @@ public class TowerGround : MonoBehaviour {
 	//place TOwer
 	public void putTower(GameObject tw){																					//variabel putTower called tw
 		UiSoundManager.btnBuild.Play ();																					//UISoundManager
-		GameObject towerObj = (GameObject)Instantiate (tw, transform.position, transform.rotation);							//variable towerObj is GameObject the Instantiate tw pos and rot
+		GameObject towerObj = Instantiate (tw, transform.position, transform.rotation);							//variable towerObj is GameObject the Instantiate tw pos and rot
 		// The tower keeps a link to this spot so that selling it can free the spot.
 		towerObj.GetComponentInChildren<Tower> ().towerGR = gameObject;														//towerObj is getting components add towergr obj
 		// The first level's price starts the running total used for sell refunds.
