@@ -202,20 +202,18 @@ public class Tower : MonoBehaviour {
 	}
 
 	//To disable other towerground layer, so the ship can't be sent elsewhere while flying
-	public void changeOtherTG(int a){
+	public void changeOtherTG(int layer){
 		// Searches the whole scene every call, so tower spots added later are covered as well.
-		GameObject[] towerGR = GameObject.FindGameObjectsWithTag ("TowerGround");			//Get All TowerGround
-		GameObject[] towerGround = GameObject.FindGameObjectsWithTag ("Tower");				//Get Towers
-		foreach (GameObject t in towerGR) {													//Do Change to all TowerGround
-			t.layer = a;																	//Set to Ignore or back to normal
+		GameObject[] towerGrounds = GameObject.FindGameObjectsWithTag ("TowerGround");			//Get All TowerGround
+		GameObject[] towers = GameObject.FindGameObjectsWithTag ("Tower");				//Get Towers
+		foreach (GameObject t in towerGrounds) {													//Do Change to all TowerGround
+			t.layer = layer;																	//Set to Ignore or back to normal
 		}
-		foreach (GameObject t in towerGround) {												//Do the same to Tower Base
+		foreach (GameObject t in towers) {												//Do the same to Tower Base
 			// Only the first child of each tower takes the layer. That is the part that receives
 			// clicks.
-			t.transform.GetChild (0).gameObject.layer = a;
+			t.transform.GetChild (0).gameObject.layer = layer;
 		}
-		towerGR = null;
-		towerGround = null;
 	}
 
 	// Tower related :

@@ -131,17 +131,15 @@ public class TowerGround : MonoBehaviour {
 	}
 
 	//Change the Layer Track of othe towerGRs
-	public void changeOtherTG(int a){
-		GameObject[] towerGR = GameObject.FindGameObjectsWithTag ("TowerGround");			//var game object towerGR is towerGround tag
-		GameObject[] towerGround = GameObject.FindGameObjectsWithTag ("Tower");				//var game object with TowerGr is Tower tag
-		foreach (GameObject t in towerGR) {													//for towerGR looping
-			t.layer = a;																	//towerGRlayer is toervGround layer and to be equal a
+	public void changeOtherTG(int layer){
+		GameObject[] towerGrounds = GameObject.FindGameObjectsWithTag ("TowerGround");			//var game object towerGrounds is towerGround tag
+		GameObject[] towers = GameObject.FindGameObjectsWithTag ("Tower");				//var game object towers is Tower tag
+		foreach (GameObject t in towerGrounds) {													//for towerGrounds looping
+			t.layer = layer;																	//each towerGround layer becomes layer
 		}
-		foreach (GameObject t in towerGround) {												//for towerGround looping
-			t.transform.GetChild (0).gameObject.layer = a;									//towerGround has children then it will have the layer become a
+		foreach (GameObject t in towers) {												//for towers looping
+			t.transform.GetChild (0).gameObject.layer = layer;									//towers has children then it will have the layer become layer
 		}
-		towerGR = null;																		//towerGR is null
-		towerGround = null;																	//towerGround is null
 	}
 
 	//Showing the Canvas
