@@ -405,7 +405,7 @@ public class EnemiesSpawner : MonoBehaviour {
             Debug.Log("EnemySpawner (" + (gameLogic.GetComponent<ScoreManager>().wave+1) + ")");
             // The next spawner is looked up by the name "EnemySpawner (wave)" and activated by
             // sibling index wave. So the child with that name must sit at that index, and both
-            // reads happen before addWave is called. An automatic skip pays no diamond bonus.
+            // reads happen before addWave is called. An automatic skip pays no bonus.
             if (transform.parent.FindChild("EnemySpawner (" + gameLogic.GetComponent<ScoreManager>().wave + ")") != null)
             {
                 //ini untuk aktifkan child berikutnya
@@ -438,9 +438,9 @@ public class EnemiesSpawner : MonoBehaviour {
             //ini untuk aktifkan child berikutnya
             transform.parent.GetChild(gameLogic.GetComponent<ScoreManager>().wave).gameObject.SetActive(true);
             UiSoundManager.btnStart.Play();
-            //add diamond
-            int jumDia = (int)(waveCD * 1.5);
-            gameLogic.GetComponent<ScoreManager>().addMoney(jumDia);
+            //add money
+            int cashReward = (int)(waveCD * 1.5);
+            gameLogic.GetComponent<ScoreManager>().addMoney(cashReward);
 
             //ini untuk pindah wave di gameLogic 
             gameLogic.GetComponent<ScoreManager>().addWave();
