@@ -39,7 +39,7 @@ public class UnliEnemiesSpawner : MonoBehaviour {
     /// Spawns the wave prefab at the given index and applies the strength tier to it. The parameter
     /// currentWave shadows the field with the same name, so the index comes from the caller.
     /// </summary>
-    public void spawnWave(int currentWave, int waveStrenght)
+    public void spawnWave(int currentWave, int waveStrength)
     {
         GameObject spawnH = Instantiate(enemySpawner[currentWave]);
         // counterSpawner counts completed passes through the array. From the second pass onward,
@@ -55,7 +55,7 @@ public class UnliEnemiesSpawner : MonoBehaviour {
                 spawnH.GetComponent<EndlessSpawner>().waveComps[i].num = spawnH.GetComponent<EndlessSpawner>().waveComps[i].num * 2;
             }
         }
-        spawnH.GetComponent<EndlessSpawner>().enemyStat = waveStrenght;
+        spawnH.GetComponent<EndlessSpawner>().enemyStat = waveStrength;
         spawnH.transform.parent = gameObject.transform;
         spawnH.SetActive(true);      
     }
