@@ -89,9 +89,7 @@ public class Tower : MonoBehaviour {
 		// worked out here. Example: damage 40 and cost 100 give a next attack of 45 and a next
 		// cost of 125.
 		if (towerUp.GetComponentInChildren<Tower> ().damage == damage) {			//Check if tower has max attack
-			towerUpAtt = damage;													//Sum Attack for Tower 1
-			towerUpAtt = damage + (towerUpAtt/8);									//Add 12.5% Attack
-			towerUpCost = cost;                                    					//Sum cost
+			towerUpAtt = damage + (damage/8);										//Add 12.5% Attack
 			towerUpCost = cost + (cost/4);											//Add 25% Cost
 		} else {
 			towerUpAtt = towerUp.GetComponentInChildren<Tower> ().damage;			//Sum Attack
@@ -356,10 +354,10 @@ public class Tower : MonoBehaviour {
 		//If button 1 clicked
 		if (a == 1) {																									//BUILD BUTTON
 			UiSoundManager.btnUpgrade.Play ();																			//Add Sfx
-			GameObject twer = Instantiate (towerUp, transform.position, transform.rotation);				//Instantiate Next Tower 
+			GameObject nextTower = Instantiate (towerUp, transform.position, transform.rotation);				//Instantiate Next Tower 
 			// The ground link is handed on, so the new tower can free the spot when it is sold.
-			twer.GetComponentInChildren<Tower> ().towerGR = towerGR;													//Pass the variable, so he wont lose track of Tower GR
-			twer.GetComponentInChildren<Tower> ().totalCost = twer.GetComponentInChildren<Tower> ().cost + totalCost;	//Sum the totalCost so selling refunds part of everything spent
+			nextTower.GetComponentInChildren<Tower> ().towerGR = towerGR;													//Pass the variable, so he wont lose track of Tower GR
+			nextTower.GetComponentInChildren<Tower> ().totalCost = nextTower.GetComponentInChildren<Tower> ().cost + totalCost;	//Sum the totalCost so selling refunds part of everything spent
 			gameLogic.GetComponent<ScoreManager> ().decreaseMoney (towerUp.GetComponentInChildren<Tower> ().cost);		//decrease current money
 			// Moves the old tower out of sight instead of destroying it, because this script still
 			// has to bring the ship home.
