@@ -448,13 +448,12 @@ public class GameData : MonoBehaviour
         //check apakah ada file yg direferensi 
         if (File.Exists(Application.persistentDataPath + "/playerinfo.dat"))
         {
-            PlayerData data = new PlayerData();
             BinaryFormatter bf = new BinaryFormatter();
             //hanya tipe PlayerData dan tipe dasar yang boleh dibaca
             bf.Binder = new PlayerDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/playerinfo.dat", FileMode.Open);
             //load ke PlayerData
-            data = (PlayerData)bf.Deserialize(file);
+            PlayerData data = (PlayerData)bf.Deserialize(file);
 
             setPlayerData(data);
 
